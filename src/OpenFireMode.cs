@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OpenFireMode
+{
+    int mode;
+    bool open;
+
+    public OpenFireMode()
+    {
+
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * Adds a ZaldezoLODHidden to each direct child at Start, so each child hides by its own distance.
+ */
+using UnityEngine;
+
+public class ZaldezoLODHidden4Children : MonoBehaviour
+{
+    public float DistanceHidden = 500;
+    
+    // Use this for initialization
+	void Start ()
+	{
+	    int cnt = gameObject.transform.childCount;
+        for (int ii = 0; ii < cnt; ii++)
+	    {
+	        GameObject go = gameObject.transform.GetChild(ii).gameObject;
+	        go.AddComponent("ZaldezoLODHidden");
+	    }
+	   
+	}
+	
+
+}
