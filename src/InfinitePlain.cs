@@ -59,7 +59,7 @@ public class InfinitePlain : MonoBehaviour
         GL.Vertex3(-100000f, 0.0f, -100000f);
 		GL.Vertex3(-100000f, 0.0f, 100000f);
 		GL.Vertex3(100000f, 0.0f, 100000f);
-		GL.Vertex3(10000f, 0.0f, -100000f);
+		GL.Vertex3(100000f, 0.0f, -100000f);
         GL.End ();
         GL.PopMatrix ();
     }

@@ -3,7 +3,6 @@
  * ordered collection as the command to run. Receiving a command stores it and re-evaluates the
  * chain. Subclasses react through OnCommandChanged and override Start and Update.
  */
-using System.Collections.Generic;
 using LegacySystem.Collections.Specialized;
 using UnityEngine;
 public class MAI0 : MonoBehaviour

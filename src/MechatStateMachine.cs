@@ -87,10 +87,10 @@ public class MechatStateMachine : MonoBehaviour {
 
 
 		
-		if (state_arms [0].mode == MechatStateData.ARM_MOD.NORMAL)
+		if (state_arms [0].mode == MechatStateMode.Normal)
 			arms.left = left_direct;
 
-		if (state_arms [1].mode == MechatStateData.ARM_MOD.NORMAL)
+		if (state_arms [1].mode == MechatStateMode.Normal)
 			arms.right = right_direct;
 
 

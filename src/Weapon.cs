@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum WeaponShowMode{Hidden, Showed};
+public enum WeaponShowMode{Hidden, Showed, Destroyed};
 public enum WeaponActiveMode { Off, Activating, On, Deactivating};
 
 public class Weapon: MonoBehaviour
