@@ -137,6 +137,7 @@ public static class Scenes
 		ArmyCarAI2 ai = tank.AddComponent<ArmyCarAI2>();
 		Unit(tank, 500f);
 		tank.AddComponent<UnbeatableArmor>().Level = 1;
+		Armor(tank, 2, 300f);
 		tank.AddComponent<HealthIndicator>();
 		if (balls)
 		{
@@ -218,7 +219,7 @@ public static class Scenes
 		mech.AddComponent<WireArms>();
 		mech.AddComponent<MechatStateMachine>();
 		mech.AddComponent<HumanInputer2>();
-		Armor(mech, 0, 1000f);
+		Armor(mech, 0, 4000f);
 		mech.AddComponent<DeathByHit>();
 		mech.AddComponent<DeathWithExplosion>().ShowFire = prefabs["BigFire"];
 		mech.AddComponent<Engine2TracksEffect>();
