@@ -214,12 +214,12 @@ public static class Scenes
 		actor.Team = "1";
 		actor.TheBounds = new Bounds(new Vector3(0, 2.5f, 0), new Vector3(3.5f, 4, 3.5f));
 		mech.AddComponent<Rigidbody>();
-		Box(mech, new Vector3(0, 2.5f, 0), new Vector3(3.5f, 4, 3.5f), false);
+		Box(mech, new Vector3(0, 2.2f, 0), new Vector3(3.5f, 5, 3.5f), false);
 		mech.AddComponent<Engine>();
 		mech.AddComponent<WireArms>();
 		mech.AddComponent<MechatStateMachine>();
 		mech.AddComponent<HumanInputer2>();
-		Armor(mech, 0, 4000f);
+		Armor(mech, 0, 10000f);
 		mech.AddComponent<DeathByHit>();
 		mech.AddComponent<DeathWithExplosion>().ShowFire = prefabs["BigFire"];
 		mech.AddComponent<Engine2TracksEffect>();

@@ -20,7 +20,7 @@ public class BattleTests : GameTest
 		Assert.Equal("2", tank.Team);
 		Assert.NotNull(Enemy("Turret"));
 		Assert.Equal(0.5f, tank.GetComponent<ArmyCarAI2>().AIQuality);
-		Assert.Equal(3000f, Find("/Mechat").GetComponent<Armor>().MaxShield);
+		Assert.Equal(7500f, Find("/Mechat").GetComponent<Armor>().MaxShield);
 		Assert.Null(Enemy("Fencer"));
 		KillAll("Tank");
 		Frames(1);
