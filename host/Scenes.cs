@@ -384,13 +384,14 @@ public static class Scenes
 			house.transform.localPosition = new Vector3(i * 10, 2, 0);
 			house.GetComponent<MeshRenderer>().material = wall;
 		}
+		houses.transform.GetChild(2).GetComponent<MeshRenderer>().sharedMaterials = new Material[] { wall, new Material(Shader.Find("Diffuse")) { name = "roof" } };
 		houses.AddComponent<CombineChildren>();
 		GameObject tower = Obj("Tower", null, 1520, 0, 1700);
 		Box(tower, new Vector3(0, 5, 0), new Vector3(4, 10, 4), false);
 		Mesh(tower);
 		tower.AddComponent<ZaldezoLOD>();
 		GameObject trees = Obj("Trees", null, 1600, 0, 1500);
-		for (int i = 0; i < 2; i++) Mesh(Obj("tree" + i, trees, i * 5, 0, 0));
+		for (int i = 0; i < 2; i++) Mesh(Obj("tree", Obj("grove" + i, trees, i * 20, 0, 0), 0, 0, 0));
 		trees.AddComponent<ZaldezoLODHidden4Children>();
 		Mesh(Obj("Fountain", null, 1450, 0, 1450));
 		GameObject.Find("/Fountain").AddComponent<ZaldezoLODHighDemand>();

@@ -18,6 +18,9 @@ public abstract class GameTest : IDisposable
 		Time.time = 0f;
 		EngineHost.QuitRequested = false;
 		AudioListener.volume = 1f;
+		Screen.SetResolution(1280, 720, false);
+		Screen.dpi = 0f;
+		GUIUtils.ratioc = 0f;
 		GUIUtils2.inited = false;
 		MenuGlobal.TheInstance = new MenuGlobal();
 		GameGlobal.TheInstance = new GameGlobal();
