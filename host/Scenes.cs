@@ -7,8 +7,6 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-
 	public static void Register()
 	{
 		EngineHost.Scenes["smenu"] = BuildMenu;
@@ -16,28 +14,27 @@ public static class Scenes
 		foreach (string name in new string[] { "radar", "pointonradar" }) Resources.Register(name, new Texture2D(64, 64));
 		foreach (string name in new string[] { "bang", "minigun_cont", "minigun_start", "axeswung", "swordcollide" }) Resources.Register(name, new AudioClip());
 		Resources.Register("LODUglyMaterial", new Material(Shader.Find("Diffuse")));
-		Prefab("PyroclasticPuff", new GameObject());
+		Resources.Register("PyroclasticPuff", new GameObject());
 		GameObject fire = new GameObject();
 		fire.AddComponent<ParticleSystem>();
-		Prefab("BigFire", fire);
+		Resources.Register("BigFire", fire);
 		GameObject sparks = new GameObject();
 		sparks.AddComponent<ParticleSystem>();
-		Prefab("Sparks", sparks);
+		Resources.Register("Sparks", sparks);
 		GameObject ball = new GameObject();
 		ball.AddComponent<Rigidbody>();
 		Box(ball, Vector3.zero, Vector3.one, true);
 		ball.AddComponent<BallOfFire>();
-		Prefab("BallOfFire", ball);
-		Prefab("Tank", Vehicle(false));
-		Prefab("BallTank", Vehicle(true));
-		Prefab("Fencer", Fencer());
-		Prefab("Turret", Turret());
+		Resources.Register("BallOfFire", ball);
+		Resources.Register("Tank", Vehicle(false));
+		Resources.Register("BallTank", Vehicle(true));
+		Resources.Register("Fencer", Fencer());
+		Resources.Register("Turret", Turret());
 	}
 
-	static void Prefab(string name, GameObject go)
+	static GameObject Prefab(string name)
 	{
-		Resources.Register(name, go);
-		prefabs[name] = go;
+		return (GameObject)Resources.Load(name);
 	}
 
 	static GameObject Obj(string name, GameObject parent, float x, float y, float z)
@@ -80,7 +77,8 @@ public static class Scenes
 		go.AddComponent<GameActor>().TheBounds = new Bounds(new Vector3(0, 1.5f, 0), new Vector3(3, 2, 4));
 		Armor(go, 0, shield);
 		go.AddComponent<DeathByHit>();
-		go.AddComponent<DeathWithExplosion>().ShowFire = prefabs["BigFire"];
+		go.AddComponent<DeathWithExplosion>().ShowFire = Prefab("BigFire");
+		go.AddComponent<HealthIndicator>();
 	}
 
 	// A unit's weapon is out from the start and switches on after a second.
@@ -125,24 +123,31 @@ public static class Scenes
 		return wrecker;
 	}
 
-	// A tank, or with balls a ball tank: ArmyCarAI2 driving MECarControl and MEEngine.
+	// A body on tracks whose trigger reaches the ground, driven by ArmyCarAI2 through MECarControl
+	// and MEEngine.
+	static ArmyCarAI2 Chassis()
+	{
+		GameObject unit = new GameObject();
+		unit.AddComponent<Rigidbody>();
+		Box(unit, new Vector3(0, 1.5f, 0), new Vector3(3, 2, 3.6f), false);
+		Box(unit, Vector3.zero, new Vector3(2.5f, 1.2f, 3f), true);
+		unit.AddComponent<MEEngine>();
+		unit.AddComponent<MECarControl>();
+		return unit.AddComponent<ArmyCarAI2>();
+	}
+
+	// A tank, or with balls a ball tank.
 	static GameObject Vehicle(bool balls)
 	{
-		GameObject tank = new GameObject();
-		tank.AddComponent<Rigidbody>();
-		Box(tank, new Vector3(0, 1.5f, 0), new Vector3(3, 2, 3.6f), false);
-		Box(tank, Vector3.zero, new Vector3(2.5f, 1.2f, 3f), true);
-		tank.AddComponent<MEEngine>();
-		tank.AddComponent<MECarControl>();
-		ArmyCarAI2 ai = tank.AddComponent<ArmyCarAI2>();
+		ArmyCarAI2 ai = Chassis();
+		GameObject tank = ai.gameObject;
 		Unit(tank, 500f);
 		tank.AddComponent<UnbeatableArmor>().Level = 1;
 		Armor(tank, 2, 300f);
-		tank.AddComponent<HealthIndicator>();
 		if (balls)
 		{
 			BallShooter shooter = Obj("launcher", tank, 0, 2.5f, 2.5f).AddComponent<BallShooter>();
-			shooter.TheBall = prefabs["BallOfFire"];
+			shooter.TheBall = Prefab("BallOfFire");
 			ai.shooter = shooter;
 		}
 		else
@@ -155,16 +160,11 @@ public static class Scenes
 
 	static GameObject Fencer()
 	{
-		GameObject fencer = new GameObject();
-		fencer.AddComponent<Rigidbody>();
-		Box(fencer, new Vector3(0, 1.5f, 0), new Vector3(3, 2, 3.6f), false);
-		Box(fencer, Vector3.zero, new Vector3(2.5f, 1.2f, 3f), true);
-		fencer.AddComponent<MEEngine>();
-		fencer.AddComponent<MECarControl>();
-		fencer.AddComponent<ArmyCarAI2>().AttackFreezeDist = 30f;
+		ArmyCarAI2 ai = Chassis();
+		ai.AttackFreezeDist = 30f;
+		GameObject fencer = ai.gameObject;
 		fencer.AddComponent<MechaAIFencer>();
 		Unit(fencer, 500f);
-		fencer.AddComponent<HealthIndicator>();
 		GameObject holder = Obj("fistholds", fencer, 2f, 1.5f, 1.5f);
 		Ready(Sword(holder));
 		Ready(Wrecker(holder));
@@ -178,7 +178,6 @@ public static class Scenes
 		Box(turret, new Vector3(0, 1f, 0), new Vector3(3, 2, 3), false);
 		turret.AddComponent<TurretAI>();
 		Unit(turret, 400f);
-		turret.AddComponent<HealthIndicator>();
 		GameObject head = Obj("head", turret, 0, 2.5f, 0);
 		head.AddComponent<Rigidbody>();
 		head.AddComponent<HingeJoint>().axis = Vector3.up;
@@ -221,7 +220,7 @@ public static class Scenes
 		mech.AddComponent<HumanInputer2>();
 		Armor(mech, 0, 10000f);
 		mech.AddComponent<DeathByHit>();
-		mech.AddComponent<DeathWithExplosion>().ShowFire = prefabs["BigFire"];
+		mech.AddComponent<DeathWithExplosion>().ShowFire = Prefab("BigFire");
 		mech.AddComponent<Engine2TracksEffect>();
 		PositionBoxBounder bounder = mech.AddComponent<PositionBoxBounder>();
 		bounder.start = new Vector3(10, -10, 10);
@@ -277,7 +276,7 @@ public static class Scenes
 		GameActor actor = Obj(prefab, wave, x, prefab == "Turret" ? 0f : 0.5f, z).AddComponent<GameActor>();
 		actor.Team = "2";
 		actor.ID = prefab;
-		actor.Prefab = prefabs[prefab];
+		actor.Prefab = Prefab(prefab);
 	}
 
 	static void Sayer(GameObject wave, string text, int loudness)
@@ -402,6 +401,6 @@ public static class Scenes
 		gate.AddComponent<DisableObjects>().theObject = roof;
 		GameObject launcher = Obj("BallLauncher", null, 200, 3, 200);
 		launcher.transform.rotation = Quaternion.Euler(0, 225, 0);
-		launcher.AddComponent<BallLauncer>().TheBall = prefabs["BallOfFire"];
+		launcher.AddComponent<BallLauncer>().TheBall = Prefab("BallOfFire");
 	}
 }

@@ -38,10 +38,9 @@ public class AITests : GameTest
 	public void TheBallTankFiresBallsAtTheMech()
 	{
 		Battle("S2");
-		Frames(1);
-		Object.Destroy(Enemy("Tank").gameObject);
-		Enemy("Tank").Alive = false;
+		Hit(Enemy("Tank").gameObject, 100000f, mech);
 		Frames(260);
+		Enemy("Turret").transform.position = new Vector3(1500, 0, 1000);
 		GameActor balls = Enemy("BallTank");
 		balls.transform.position = new Vector3(1500, 0.5f, 1540);
 		balls.transform.rotation = Quaternion.Euler(0, 180, 0);

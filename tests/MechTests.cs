@@ -20,6 +20,15 @@ public class MechTests : GameTest
 		return mech.GetComponentsInChildren<T>(true)[0];
 	}
 
+	// Puts the left arm's weapon in the sword's place at once, without the change cycle.
+	void Equip(Weapon weapon)
+	{
+		Weapon<WeaponSword>(mech).HideWeapon();
+		weapon.ShowWeapon(weapon.transform.parent.gameObject);
+		weapon.Activate();
+		state.state_arms[0].active_weapon = weapon;
+	}
+
 	[Fact]
 	public void TouchControlsAndAxesFeedTheStateMachine()
 	{
@@ -157,11 +166,7 @@ public class MechTests : GameTest
 		Assert.True(armor.CurrentShield < 500f);
 		armor.CurrentShield = 500f;
 		armor.transform.position += new Vector3(0, 0, 1.3f);
-		Weapon<WeaponSword>(mech).HideWeapon();
-		WeaponWrecker wrecker = Weapon<WeaponWrecker>(mech);
-		wrecker.ShowWeapon(wrecker.transform.parent.gameObject);
-		wrecker.Activate();
-		state.state_arms[0].active_weapon = wrecker;
+		Equip(Weapon<WeaponWrecker>(mech));
 		Frames(100);
 		Assert.True(armor.CurrentShield < 500f);
 	}
@@ -171,10 +176,7 @@ public class MechTests : GameTest
 	{
 		Battle();
 		WeaponShield shield = Weapon<WeaponShield>(mech);
-		Weapon<WeaponSword>(mech).HideWeapon();
-		shield.ShowWeapon(shield.transform.parent.gameObject);
-		shield.Activate();
-		state.state_arms[0].active_weapon = shield;
+		Equip(shield);
 		mech.SendMessage("OnFireLeft", "true");
 		Frames(60);
 		Assert.Equal(2f, shield.transform.localScale.x);
@@ -192,10 +194,7 @@ public class MechTests : GameTest
 	{
 		Battle();
 		WeaponFlameThrower flame = Weapon<WeaponFlameThrower>(mech);
-		Weapon<WeaponSword>(mech).HideWeapon();
-		flame.ShowWeapon(flame.transform.parent.gameObject);
-		flame.Activate();
-		state.state_arms[0].active_weapon = flame;
+		Equip(flame);
 		Armor armor = Enemy("Tank").GetComponent<Armor>();
 		Enemy("Tank").transform.position = flame.transform.position + new Vector3(0, -2f, 6f);
 		mech.SendMessage("OnFireLeft", "true");
