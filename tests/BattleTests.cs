@@ -109,7 +109,7 @@ public class BattleTests : GameTest
 		Key(KeyCode.Escape);
 		Assert.Null(Find("/InGameMenu"));
 		Assert.NotNull(Find("/ubOpt"));
-		Find("/GameManager").SendMessage("OnExit");
+		Find("/GameManager").SendMessage("OnExit", null);
 		Frames(3);
 		Assert.Equal("smenu", EngineHost.SceneName);
 		Assert.True(Shows("label: You have lost"));

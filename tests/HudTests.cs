@@ -137,8 +137,9 @@ public class HudTests : GameTest
 		StartBattle("S1");
 		Transform houses = Find("/Houses").transform;
 		List<Mesh> merged = new List<Mesh>();
-		foreach (Transform child in houses)
+		for (int i = 0; i < houses.childCount; i++)
 		{
+			Transform child = houses.GetChild(i);
 			if (child.name == "Combined mesh") merged.Add(child.GetComponent<MeshFilter>().mesh);
 			else Assert.False(child.GetComponent<MeshRenderer>().enabled);
 		}

@@ -36,7 +36,7 @@ public class MechTests : GameTest
 		Input.SetAxis("Vertical", 1f);
 		Find("/HUD4Mechat").GetComponent<EasyJoystick>().JoystickAxis = new Vector2(-0.6f, 0f);
 		mech.SendMessage("OnFireRight", "true");
-		mech.SendMessage("OnChangeLeftPressed");
+		mech.SendMessage("OnChangeLeftPressed", null);
 		Frames(1);
 		Assert.Equal(new Vector2(-0.6f, 1f), state.direction);
 		Assert.True(state.fire_right);
@@ -52,8 +52,9 @@ public class MechTests : GameTest
 	public void TheKeyboardInputerSetsArmPosesThatTheHingesFollow()
 	{
 		Battle();
-		Object.DestroyImmediate(mech.GetComponent<HumanInputer2>());
+		Object.Destroy(mech.GetComponent<HumanInputer2>());
 		mech.AddComponent<HumanInputer>();
+		Frames(1);
 		Input.SetButton("q", true);
 		Input.PressButton("change left weapon");
 		Frames(12);

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force }
 
 	public class Rigidbody : Component
 	{
@@ -18,22 +18,11 @@ namespace UnityEngine
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force * (Time.deltaTime / mass); }
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
 		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += Change(torque, mode); }
+		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += torque * (Time.deltaTime / mass); }
 		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
-
-		Vector3 Change(Vector3 v, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: return v * (Time.deltaTime / mass);
-				case ForceMode.Acceleration: return v * Time.deltaTime;
-				case ForceMode.Impulse: return v / mass;
-				default: return v;
-			}
-		}
 	}
 
 	public struct JointSpring
@@ -72,7 +61,7 @@ namespace UnityEngine
 		}
 
 		internal virtual void Bounds(out Vector3 min, out Vector3 max) { min = max = transform.position; }
-		internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal) { distance = 0; normal = Vector3.up; return false; }
+		internal virtual bool Raycast(Ray ray, out float distance) { distance = 0; return false; }
 	}
 
 	public class BoxCollider : Collider
@@ -94,15 +83,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Raycast(Ray ray, out float distance)
 		{
 			// The ray in the box's own space keeps the same parameter along it.
 			Matrix4x4 w2l = transform.worldToLocalMatrix;
 			Vector3 o = w2l.MultiplyPoint3x4(ray.origin) - center;
 			Vector3 d = w2l.MultiplyVector(ray.direction);
 			float tmin = float.MinValue, tmax = float.MaxValue;
-			int axis = 0;
-			normal = Vector3.up;
 			distance = 0;
 			for (int i = 0; i < 3; i++)
 			{
@@ -114,14 +101,11 @@ namespace UnityEngine
 				}
 				float t1 = (-half - o[i]) / d[i], t2 = (half - o[i]) / d[i];
 				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				if (t1 > tmin) { tmin = t1; axis = i; }
+				if (t1 > tmin) tmin = t1;
 				if (t2 < tmax) tmax = t2;
 				if (tmin > tmax) return false;
 			}
 			if (tmin < 0f) return false;
-			Vector3 n = Vector3.zero;
-			n[axis] = d[axis] > 0 ? -1f : 1f;
-			normal = transform.TransformDirection(n);
 			distance = tmin;
 			return true;
 		}
@@ -143,9 +127,8 @@ namespace UnityEngine
 			max = new Vector3(Far, transform.position.y, Far);
 		}
 
-		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Raycast(Ray ray, out float distance)
 		{
-			normal = Vector3.up;
 			distance = 0;
 			float h = transform.position.y;
 			if (ray.direction.y >= 0f || ray.origin.y < h) return false;
@@ -157,17 +140,13 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	public class Collision
@@ -176,7 +155,6 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -201,14 +179,11 @@ namespace UnityEngine
 			foreach (Collider c in Colliders())
 			{
 				float d;
-				Vector3 n;
-				if (c.Raycast(ray, out d, out n) && d <= best)
+				if (c.Raycast(ray, out d) && d <= best)
 				{
 					best = d;
 					found = true;
 					hitInfo.collider = c;
-					hitInfo.distance = d;
-					hitInfo.normal = n;
 					hitInfo.point = ray.GetPoint(d);
 				}
 			}
@@ -292,7 +267,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				ContactPoint[] contacts = new ContactPoint[] { new ContactPoint { point = point, normal = Vector3.up } };
+				ContactPoint[] contacts = new ContactPoint[] { new ContactPoint { point = point } };
 				Deliver(a, "OnCollision" + phase, new Collision { collider = b, contacts = contacts });
 				Deliver(b, "OnCollision" + phase, new Collision { collider = a, contacts = contacts });
 			}

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(string contents) { shader = new Shader { name = contents }; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
 
 		public void SetColor(string propertyName, Color value) { color = value; }
 		public void SetPass(int pass) { GL.material = this; }
@@ -46,9 +45,8 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		List<int[]> submeshes = new List<int[]> { new int[0] };
 
-		public int subMeshCount { get { return submeshes.Count; } set { while (submeshes.Count < value) submeshes.Add(new int[0]); if (submeshes.Count > value) submeshes.RemoveRange(value, submeshes.Count - value); } }
+		public int subMeshCount { get { return submeshes.Count; } }
 		public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
-		public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = triangles; }
 		public int[] triangles
 		{
 			get { List<int> all = new List<int>(); foreach (int[] s in submeshes) all.AddRange(s); return all.ToArray(); }
@@ -90,13 +88,12 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
-		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
+		public Material[] materials { get { return sharedMaterials; } }
 		public Material material
 		{
 			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
 			set { sharedMaterials = new Material[] { value }; }
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class MeshRenderer : Renderer
@@ -154,8 +151,6 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		public const int LINES = 1;
-		public const int TRIANGLES = 4;
 		public const int QUADS = 7;
 
 		// One quad drawn in the frame: its corners, colour and texture.
@@ -180,7 +175,6 @@ namespace UnityEngine
 		}
 		public static void Color(Color c) { color = c; }
 		public static void TexCoord(Vector3 v) { }
-		public static void Vertex(Vector3 v) { Vertex3(v.x, v.y, v.z); }
 		public static void Vertex3(float x, float y, float z)
 		{
 			vertices.Add(new Vector3(x, y, z));

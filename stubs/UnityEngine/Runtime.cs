@@ -117,7 +117,7 @@ namespace UnityEngine
 		public static float time;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Backspace, Tab, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -163,7 +163,6 @@ namespace UnityEngine
 	{
 		static System.Random random = new System.Random(1);
 		public static float value { get { return (float)random.NextDouble(); } }
-		public static void InitState(int seed) { random = new System.Random(seed); }
 	}
 
 	public static class PlayerPrefs
@@ -186,11 +185,10 @@ namespace UnityEngine
 			return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
 		}
 
-		public static string GetString(string key) { return GetString(key, string.Empty); }
-		public static string GetString(string key, string defaultValue)
+		public static string GetString(string key)
 		{
 			string v;
-			return Read().TryGetValue(key, out v) ? v : defaultValue;
+			return Read().TryGetValue(key, out v) ? v : string.Empty;
 		}
 		public static void SetString(string key, string value)
 		{
@@ -256,7 +254,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
