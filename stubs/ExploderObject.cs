@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class ExploderObject : MonoBehaviour
 {
-	public enum ExplosionState { ExplosionStarted, ExplosionFinished }
+	public enum ExplosionState { ExplosionFinished }
 
 	public delegate void OnExplosion(float timeMS, ExplosionState state);
 
