@@ -56,7 +56,7 @@ public class MechTests : GameTest
 		mech.AddComponent<HumanInputer>();
 		Frames(1);
 		Input.SetButton("q", true);
-		Input.PressButton("change left weapon");
+		Input.SetButton("change left weapon", true);
 		Frames(12);
 		Assert.Equal(new Vector4(90f, 90f, -90f, 0f), state.right_direct);
 		Assert.Equal(MechatStateMode.ChangingWeapon, state.state_arms[0].mode);
@@ -117,12 +117,13 @@ public class MechTests : GameTest
 		Frames(1);
 		MechatStateData left = state.state_arms[0];
 		Assert.IsType<WeaponSword>(left.active_weapon);
-		Input.PressButton("change left weapon");
+		Input.SetButton("change left weapon", true);
 		Frames(2);
 		Assert.Equal(MechatStateMode.ChangingWeapon, left.mode);
 		Frames(1);
 		Assert.Same(Weapon<WeaponShield>(mech).icon, Find("/HUD4Mechat").GetComponents<IconShower>()[0].value);
-		Input.PressButton("change left weapon");
+		Input.SetButton("change left weapon", false);
+		Input.SetButton("change left weapon", true);
 		Frames(2);
 		Assert.IsType<WeaponFlameThrower>(left.GetShouldDisplayWeaponOnHUD());
 		Frames(200);
@@ -136,7 +137,7 @@ public class MechTests : GameTest
 	public void AnArmWithOneWeaponNeverChanges()
 	{
 		Battle();
-		Input.PressButton("change right weapon");
+		Input.SetButton("change right weapon", true);
 		Frames(3);
 		Assert.Equal(MechatStateMode.Normal, state.state_arms[1].mode);
 	}

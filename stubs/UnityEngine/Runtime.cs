@@ -139,7 +139,6 @@ namespace UnityEngine
 			if (on && !held.Contains(name)) down.Add(name);
 			if (on) held.Add(name); else held.Remove(name);
 		}
-		public static void PressButton(string name) { down.Add(name); }
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		public static void Reset() { axes.Clear(); held.Clear(); down.Clear(); keysDown.Clear(); acceleration = Vector3.zero; }
 		internal static void EndFrame() { down.Clear(); keysDown.Clear(); }
