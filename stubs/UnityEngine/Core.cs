@@ -393,8 +393,12 @@ namespace UnityEngine
 			copy.SetActive(source.activeSelf);
 			map[source] = copy;
 			map[source.transform] = copy.transform;
-			if (parent != null) copy.transform.parentTransform = parent;
-			if (parent != null) { parent.children.Add(copy.transform); EngineHost.roots.Remove(copy); }
+			if (parent != null)
+			{
+				copy.transform.parentTransform = parent;
+				parent.children.Add(copy.transform);
+				EngineHost.roots.Remove(copy);
+			}
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
 			copy.transform.localScale = source.transform.localScale;

@@ -161,10 +161,10 @@ namespace UnityEngine
 	{
 		static HashSet<long> touching = new HashSet<long>();
 
-		static List<Collider> Colliders()
+		static List<Collider> Colliders(List<GameObject> objects)
 		{
 			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in EngineHost.AllSceneObjects())
+			foreach (GameObject go in objects)
 				if (go.activeInHierarchy)
 					foreach (Collider c in go.GetComponents<Collider>())
 						if (c.enabled) list.Add(c);
@@ -176,7 +176,7 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			float best = maxDistance;
 			bool found = false;
-			foreach (Collider c in Colliders())
+			foreach (Collider c in Colliders(EngineHost.AllSceneObjects()))
 			{
 				float d;
 				if (c.Raycast(ray, out d) && d <= best)
@@ -210,12 +210,11 @@ namespace UnityEngine
 					if (joint.useSpring) go.transform.localRotation = joint.startRotation * Quaternion.AngleAxis(joint.spring.targetPosition, joint.axis);
 				}
 			}
-			Contacts();
+			Contacts(Colliders(objects));
 		}
 
-		static void Contacts()
+		static void Contacts(List<Collider> colliders)
 		{
-			List<Collider> colliders = Colliders();
 			int n = colliders.Count;
 			Vector3[] mins = new Vector3[n], maxs = new Vector3[n];
 			Rigidbody[] bodies = new Rigidbody[n];
