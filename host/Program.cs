@@ -8,8 +8,9 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
+		Scenes.Keyboard = Array.IndexOf(args, "keyboard") >= 0;
 		Scenes.Register();
 		EngineHost.LoadLevel("smenu");
 		EngineHost.RunFrame();
@@ -47,8 +48,15 @@ public static class Program
 						if (target == null) { Console.WriteLine("no object " + send[0]); continue; }
 						target.SendMessage(send[1], send.Length > 2 ? send[2] : null);
 						break;
+					case "joystick":
+						string[] stick = rest.Split(' ');
+						GameObject hud = GameObject.Find("/HUD4Mechat");
+						if (hud == null) { Console.WriteLine("no object /HUD4Mechat"); continue; }
+						hud.GetComponent<EasyJoystick>().JoystickAxis = new Vector2(Number(stick[0]), Number(stick[1]));
+						break;
+					case "tilt": Input.acceleration.x = Number(rest); break;
 					case "look": Look(); continue;
-					default: Console.WriteLine("commands: run N, click TEXT, key NAME, button NAME on|off, axis NAME VALUE, slider N VALUE, send PATH METHOD [ARG], look, quit"); continue;
+					default: Console.WriteLine("commands: run N, click TEXT, key NAME, button NAME on|off, axis NAME VALUE, slider N VALUE, send PATH METHOD [ARG], joystick X Y, tilt X, look, quit"); continue;
 				}
 			}
 			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
@@ -74,6 +82,19 @@ public static class Program
 	{
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "== {0}, {1:0.00} s ==", EngineHost.SceneName, Time.time));
 		foreach (string item in GUI.Drawn) Console.WriteLine(item);
+		foreach (GL.Quad quad in GL.quads)
+		{
+			Vector3 first = quad.vertices[0];
+			Vector3 size = quad.vertices[2] - first;
+			Color32 c = quad.color;
+			string name = quad.texture != null ? quad.texture.name : string.Format("colour #{0:X2}{1:X2}{2:X2}{3:X2}", c.r, c.g, c.b, c.a);
+			Console.WriteLine("quad: " + name + " at (" + Whole(first.x) + ", " + Whole(first.y) + ") size (" + Whole(size.x) + ", " + Whole(size.y) + ")");
+		}
+	}
+
+	static string Whole(float value)
+	{
+		return float.IsNaN(value) ? "NaN" : ((int)Math.Round(value)).ToString(CultureInfo.InvariantCulture);
 	}
 
 	static void Look()

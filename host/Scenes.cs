@@ -7,6 +7,9 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// Set by the start's argument `keyboard`: the mech carries HumanInputer in place of HumanInputer2.
+	public static bool Keyboard;
+
 	public static void Register()
 	{
 		EngineHost.Scenes["smenu"] = BuildMenu;
@@ -94,6 +97,7 @@ public static class Scenes
 		WeaponGun weapon = gun.AddComponent<WeaponGun>();
 		weapon.FireOffset = new Vector3(0.2f, 0, 0);
 		weapon.icon = Texture("icon_gun");
+		weapon.Ammunition = weapon.AmmunitionMax = 100f;
 		GameObject bullet = Obj("fastprojectile", gun, 0, 0, 0);
 		bullet.AddComponent<FastProjectileRun>();
 		Obj("line", bullet, 0, 0, 0).AddComponent<LineRenderer>();
@@ -109,6 +113,7 @@ public static class Scenes
 		GameObject go = Obj("sword_weapon", holder, 0, 0, 0);
 		WeaponSword sword = go.AddComponent<WeaponSword>();
 		sword.icon = Texture("icon_sword");
+		sword.Ammunition = sword.AmmunitionMax = 100f;
 		Box(Obj("sword", go, 0, 0, 0), new Vector3(0, 0, 1.5f), new Vector3(0.3f, 0.3f, 3f), false);
 		return sword;
 	}
@@ -118,6 +123,7 @@ public static class Scenes
 		GameObject go = Obj("wrecker_weapon", holder, 0, 0, 0);
 		WeaponWrecker wrecker = go.AddComponent<WeaponWrecker>();
 		wrecker.icon = Texture("icon_wrecker");
+		wrecker.Ammunition = wrecker.AmmunitionMax = 100f;
 		go.AddComponent<AudioSource>();
 		Box(Obj("wrecker", go, 0, 0, 1f), Vector3.zero, new Vector3(1f, 1f, 1f), false);
 		return wrecker;
@@ -149,6 +155,7 @@ public static class Scenes
 			BallShooter shooter = Obj("launcher", tank, 0, 2.5f, 2.5f).AddComponent<BallShooter>();
 			shooter.TheBall = Prefab("BallOfFire");
 			ai.shooter = shooter;
+			ai.AttackFreezeDist = 40f;
 		}
 		else
 		{
@@ -161,7 +168,7 @@ public static class Scenes
 	static GameObject Fencer()
 	{
 		ArmyCarAI2 ai = Chassis();
-		ai.AttackFreezeDist = 30f;
+		ai.AttackFreezeDist = 20f;
 		GameObject fencer = ai.gameObject;
 		fencer.AddComponent<MechaAIFencer>();
 		Unit(fencer, 500f);
@@ -217,7 +224,7 @@ public static class Scenes
 		mech.AddComponent<Engine>();
 		mech.AddComponent<WireArms>();
 		mech.AddComponent<MechatStateMachine>();
-		mech.AddComponent<HumanInputer2>();
+		if (Keyboard) mech.AddComponent<HumanInputer>(); else mech.AddComponent<HumanInputer2>();
 		Armor(mech, 0, 10000f);
 		mech.AddComponent<DeathByHit>();
 		mech.AddComponent<DeathWithExplosion>().ShowFire = Prefab("BigFire");
@@ -251,8 +258,10 @@ public static class Scenes
 		Sword(fists[0]);
 		GameObject shield = Obj("shield", fists[0], 0, 0, 0);
 		shield.tag = "shield";
-		shield.AddComponent<WeaponShield>().icon = Texture("icon_shield");
-		Box(shield, Vector3.zero, new Vector3(2, 2, 0.3f), false);
+		WeaponShield cover = shield.AddComponent<WeaponShield>();
+		cover.icon = Texture("icon_shield");
+		cover.Ammunition = cover.AmmunitionMax = 100f;
+		Box(shield, new Vector3(1f, -1.2f, 0), new Vector3(2.4f, 2.4f, 0.3f), false);
 		GameObject flamer = Obj("flamethrower", fists[0], 0, 0, 0);
 		flamer.AddComponent<WeaponFlameThrower>().icon = Texture("icon_flame");
 		flamer.AddComponent<AudioSource>();

@@ -41,6 +41,7 @@ public class BallShooter : IShooter
                 
 
                 GameObject b = GameObject.Instantiate(TheBall,transform.position, transform.rotation) as GameObject;
+                b.GetComponent<BallOfFire>().Originator = transform.root.gameObject;
                 b.SetActive(true);                
                 b.rigidbody.velocity = b.transform.forward * S;
                 b.rigidbody.rotation = b.transform.rotation;

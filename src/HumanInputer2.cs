@@ -18,6 +18,8 @@ public class HumanInputer2 : MonoBehaviour {
 
 	private EasyButton bcl,bcr,bfl,bfr;
 
+	private bool touch_fire_left, touch_fire_right;
+
 
 	// Use this for initialization
 	void Start () {
@@ -212,7 +214,7 @@ public class HumanInputer2 : MonoBehaviour {
 
 		bool value = sstate == "true";
 
-		state.fire_left = value;
+		state.fire_left = touch_fire_left = value;
 
 
 
@@ -226,7 +228,7 @@ public class HumanInputer2 : MonoBehaviour {
 
 		bool value = sstate == "true";
 		
-		state.fire_right = value;
+		state.fire_right = touch_fire_right = value;
 		
 
 		
@@ -341,8 +343,8 @@ public class HumanInputer2 : MonoBehaviour {
 		
 		
 		
-		state.fire_left |= Input.GetButton ("FireLeft");
-		state.fire_right |= Input.GetButton ("FireRight");
+		state.fire_left = touch_fire_left || Input.GetButton ("FireLeft");
+		state.fire_right = touch_fire_right || Input.GetButton ("FireRight");
 		
 		
 

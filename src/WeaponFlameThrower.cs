@@ -37,11 +37,11 @@ public class WeaponFlameThrower : Weapon {
                 if (!Audio.isPlaying) {
                     Audio.Play();
                 }
-            }
-            if (hitobject != null) {
-                // The push is scaled by frame time, so one second of contact sums to forward
-                // pushes of 1000 units.
-                Utils.SomethingWasHit(hitobject, base.gameObject.transform.forward * 1000f * UnityEngine.Time.deltaTime, Utils.FindRoot(base.gameObject));
+                if (hitobject != null) {
+                    // The push is scaled by frame time, so one second of contact sums to forward
+                    // pushes of 1000 units.
+                    Utils.SomethingWasHit(hitobject, base.gameObject.transform.forward * 1000f * UnityEngine.Time.deltaTime, Utils.FindRoot(base.gameObject));
+                }
             }
         } else {
             if (flameps.isPlaying) {

@@ -35,18 +35,18 @@ public class AITests : GameTest
 	}
 
 	[Fact]
-	public void TheBallTankFiresBallsAtTheMech()
+	public void TheBallTankClosesInAndFiresBallsThatSpareItself()
 	{
 		Battle("S2");
 		Hit(Enemy("Tank").gameObject, 100000f, mech);
 		Frames(260);
 		Enemy("Turret").transform.position = new Vector3(1500, 0, 1000);
 		GameActor balls = Enemy("BallTank");
-		balls.transform.position = new Vector3(1500, 0.5f, 1540);
-		balls.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Armor armor = mech.GetComponent<Armor>();
-		Frames(400);
+		Frames(800);
+		Assert.True(Vector3.Distance(balls.transform.position, mech.transform.position) < 60f);
 		Assert.True(armor.CurrentShield < armor.MaxShield);
+		Assert.True(balls.Alive);
 	}
 
 	[Fact]
@@ -119,14 +119,20 @@ public class AITests : GameTest
 	}
 
 	[Fact]
-	public void TheFencerSwingsWithinTwentyFiveAndStopsBeyond()
+	public void TheFencerStopsOnlyWithinItsReachSwingsWithinTwentyFiveAndNotBeyond()
 	{
 		Battle("S3");
 		GameActor fencer = Enemy("Fencer");
 		WeaponSword sword = fencer.GetComponentInChildren<WeaponSword>();
 		WeaponWrecker wrecker = fencer.GetComponentInChildren<WeaponWrecker>();
-		fencer.transform.position = new Vector3(1500, 0.5f, 1520);
+		fencer.transform.position = new Vector3(1527, 0.5f, 1500);
+		fencer.transform.rotation = Quaternion.Euler(0, -90, 0);
+		Frames(25);
+		Assert.Equal(ArmyCarAIState.Approach, fencer.GetComponent<ArmyCarAI2>().CurrentAttackState);
+		fencer.transform.position = new Vector3(1500, 0.5f, 1518);
+		fencer.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Frames(120);
+		Assert.Equal(ArmyCarAIState.InPosition, fencer.GetComponent<ArmyCarAI2>().CurrentAttackState);
 		Assert.True(sword.fireopen && wrecker.GetComponent<AudioSource>().isPlaying);
 		fencer.transform.position = new Vector3(1500, 0.5f, 1530);
 		fencer.rigidbody.velocity = Vector3.zero;

@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 		GUIUtils2.inited = false;
 		MenuGlobal.TheInstance = new MenuGlobal();
 		GameGlobal.TheInstance = new GameGlobal();
+		Scenes.Keyboard = false;
 		Scenes.Register();
 	}
 

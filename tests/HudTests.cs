@@ -30,6 +30,9 @@ public class HudTests : GameTest
 		Assert.Equal(1, Textured("radar"));
 		Assert.Equal(2, Textured("pointonradar"));
 		Assert.Equal(2, Quads(new Color32(255, 255, 0, 128)).Count);
+		List<GL.Quad> gauges = Quads(new Color32(255, 230, 130, 128));
+		Assert.Equal(2, gauges.Count);
+		Assert.All(gauges, gauge => Assert.Equal(72f, gauge.vertices[2].x - gauge.vertices[0].x, 2));
 		WeaponFlameThrower flame = Find("/Mechat").GetComponentsInChildren<WeaponFlameThrower>(true)[0];
 		flame.Ammunition = 2.5f;
 		flame.AmmunitionMax = 10f;

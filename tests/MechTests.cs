@@ -46,15 +46,19 @@ public class MechTests : GameTest
 		Frames(1);
 		Assert.Equal(0.8f, state.direction.x, 3);
 		Assert.False(state.fire_right);
+		Input.SetButton("FireRight", true);
+		Frames(1);
+		Assert.True(state.fire_right);
+		Input.SetButton("FireRight", false);
+		Frames(1);
+		Assert.False(state.fire_right);
 	}
 
 	[Fact]
 	public void TheKeyboardInputerSetsArmPosesThatTheHingesFollow()
 	{
+		Scenes.Keyboard = true;
 		Battle();
-		Object.Destroy(mech.GetComponent<HumanInputer2>());
-		mech.AddComponent<HumanInputer>();
-		Frames(1);
 		Input.SetButton("q", true);
 		Input.SetButton("change left weapon", true);
 		Frames(12);
@@ -174,7 +178,7 @@ public class MechTests : GameTest
 	}
 
 	[Fact]
-	public void TheShieldGrowsWhileFiringAndExplodesOnItsLastHit()
+	public void TheShieldGrowsWhileFiringTakesTheEnemysBulletsAndExplodesOnItsLastHit()
 	{
 		Battle();
 		WeaponShield shield = Weapon<WeaponShield>(mech);
@@ -182,13 +186,13 @@ public class MechTests : GameTest
 		mech.SendMessage("OnFireLeft", "true");
 		Frames(60);
 		Assert.Equal(2f, shield.transform.localScale.x);
-		Hit(shield.gameObject, 999f, null);
+		while (shield.Integrity == 1000f && Time.time < 20f) Frames(1);
 		Assert.Equal(WeaponShowMode.Showed, shield.status);
-		Armor armor = mech.GetComponent<Armor>();
-		Assert.Equal(armor.MaxShield, armor.CurrentShield);
-		Hit(shield.gameObject, 1f, null);
+		while (shield.status == WeaponShowMode.Showed && Time.time < 20f) Frames(1);
 		Assert.Equal(WeaponShowMode.Destroyed, shield.status);
 		Assert.False(shield.gameObject.activeInHierarchy);
+		Armor armor = mech.GetComponent<Armor>();
+		Assert.Equal(armor.MaxShield, armor.CurrentShield);
 	}
 
 	[Fact]
@@ -208,6 +212,10 @@ public class MechTests : GameTest
 		Assert.False(fire.isPlaying);
 		Assert.False(flame.GetComponent<AudioSource>().isPlaying);
 		Assert.True(flame.Ammunition <= 0f);
+		armor = Enemy("Turret").GetComponent<Armor>();
+		armor.transform.position = flame.transform.position + new Vector3(0, -1f, 6f);
+		Frames(20);
+		Assert.Equal(armor.MaxShield, armor.CurrentShield);
 	}
 
 	[Fact]
