@@ -91,13 +91,20 @@ public static class Scenes
 		weapon.activemode = WeaponActiveMode.Activating;
 	}
 
+	// A weapon with its HUD icon and a full gauge (the flamethrower fills its own at Start).
+	static T Weapon<T>(GameObject go, string icon) where T : Weapon
+	{
+		T weapon = go.AddComponent<T>();
+		weapon.icon = Texture(icon);
+		weapon.Ammunition = weapon.AmmunitionMax = 100f;
+		return weapon;
+	}
+
 	static WeaponGun Gun(GameObject parent, float x, float y, float z)
 	{
 		GameObject gun = Obj("gun", parent, x, y, z);
-		WeaponGun weapon = gun.AddComponent<WeaponGun>();
+		WeaponGun weapon = Weapon<WeaponGun>(gun, "icon_gun");
 		weapon.FireOffset = new Vector3(0.2f, 0, 0);
-		weapon.icon = Texture("icon_gun");
-		weapon.Ammunition = weapon.AmmunitionMax = 100f;
 		GameObject bullet = Obj("fastprojectile", gun, 0, 0, 0);
 		bullet.AddComponent<FastProjectileRun>();
 		Obj("line", bullet, 0, 0, 0).AddComponent<LineRenderer>();
@@ -111,9 +118,7 @@ public static class Scenes
 	static WeaponSword Sword(GameObject holder)
 	{
 		GameObject go = Obj("sword_weapon", holder, 0, 0, 0);
-		WeaponSword sword = go.AddComponent<WeaponSword>();
-		sword.icon = Texture("icon_sword");
-		sword.Ammunition = sword.AmmunitionMax = 100f;
+		WeaponSword sword = Weapon<WeaponSword>(go, "icon_sword");
 		Box(Obj("sword", go, 0, 0, 0), new Vector3(0, 0, 1.5f), new Vector3(0.3f, 0.3f, 3f), false);
 		return sword;
 	}
@@ -121,9 +126,7 @@ public static class Scenes
 	static WeaponWrecker Wrecker(GameObject holder)
 	{
 		GameObject go = Obj("wrecker_weapon", holder, 0, 0, 0);
-		WeaponWrecker wrecker = go.AddComponent<WeaponWrecker>();
-		wrecker.icon = Texture("icon_wrecker");
-		wrecker.Ammunition = wrecker.AmmunitionMax = 100f;
+		WeaponWrecker wrecker = Weapon<WeaponWrecker>(go, "icon_wrecker");
 		go.AddComponent<AudioSource>();
 		Box(Obj("wrecker", go, 0, 0, 1f), Vector3.zero, new Vector3(1f, 1f, 1f), false);
 		return wrecker;
@@ -258,12 +261,10 @@ public static class Scenes
 		Sword(fists[0]);
 		GameObject shield = Obj("shield", fists[0], 0, 0, 0);
 		shield.tag = "shield";
-		WeaponShield cover = shield.AddComponent<WeaponShield>();
-		cover.icon = Texture("icon_shield");
-		cover.Ammunition = cover.AmmunitionMax = 100f;
+		Weapon<WeaponShield>(shield, "icon_shield");
 		Box(shield, new Vector3(1f, -1.2f, 0), new Vector3(2.4f, 2.4f, 0.3f), false);
 		GameObject flamer = Obj("flamethrower", fists[0], 0, 0, 0);
-		flamer.AddComponent<WeaponFlameThrower>().icon = Texture("icon_flame");
+		Weapon<WeaponFlameThrower>(flamer, "icon_flame");
 		flamer.AddComponent<AudioSource>();
 		Box(flamer, new Vector3(0, 0, 6), new Vector3(2, 2, 10), true);
 		Obj("flame", flamer, 0, 0, 0).AddComponent<ParticleSystem>();
