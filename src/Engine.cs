@@ -155,7 +155,7 @@ public class Engine : MonoBehaviour {
 
 
 
-		if( uplook.y < 0.5f){
+		if( uplook.y < 0.5f && terrain != null){
 
 
 			float tr = terrain.SampleHeight( TheBody.position );

@@ -86,13 +86,13 @@ public class GUIUtils
 		float num = (float)Screen.height;
 		float num2 = num / (float)cMToPixels;
 		// When the screen is taller than requiredcms, the real pixel size of a centimetre is
-		// returned; otherwise it is scaled by requiredcms over the available height in
-		// centimetres.
+		// returned; otherwise it is shrunk by the available height in centimetres over
+		// requiredcms, so that requiredcms fill the screen's height.
 		if (num2 > requiredcms)
 		{
 			return (float)cMToPixels;
 		}
-		return (float)cMToPixels * requiredcms / num2;
+		return (float)cMToPixels * num2 / requiredcms;
 	}
 	public static int LimitOnWidth(float pos)
 	{
@@ -120,9 +120,9 @@ public class GUIUtils
 	}
 	public static Rect CheckRect(Rect input)
 	{
-		// Positions are clamped into the screen, while width and height are measured from the
-		// unclamped x and y.
-		Rect result = new Rect((float)GUIUtils.LimitOnWidth(input.x), (float)GUIUtils.LimitOnHeight(input.y), (float)GUIUtils.LimitOnWidth(input.x + input.width) - input.x, (float)GUIUtils.LimitOnHeight(input.y + input.height) - input.y);
+		// Positions and far edges are clamped into the screen; width and height are measured
+		// between them.
+		Rect result = new Rect((float)GUIUtils.LimitOnWidth(input.x), (float)GUIUtils.LimitOnHeight(input.y), (float)GUIUtils.LimitOnWidth(input.x + input.width) - (float)GUIUtils.LimitOnWidth(input.x), (float)GUIUtils.LimitOnHeight(input.y + input.height) - (float)GUIUtils.LimitOnHeight(input.y));
 		return result;
 	}
 }

@@ -242,7 +242,7 @@ public class HumanInputer2 : MonoBehaviour {
 
 	private float dy , dx;
 
-	void FixedUpdate () {
+	void Update () {
 
 
 

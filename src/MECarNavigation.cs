@@ -58,6 +58,8 @@ public class MECarNavigation {
 		float myangle = Mathf.Atan2(myforward.y, myforward.x);
 		float targetangle = Mathf.Atan2(wp.y, wp.x);
 		float diffangle = myangle - targetangle;
+		if (diffangle > Mathf.PI) diffangle -= 2f * Mathf.PI;
+		if (diffangle < -Mathf.PI) diffangle += 2f * Mathf.PI;
 		
 		float cross = Mathf.Sin(diffangle);
 		float engage = Mathf.Cos(diffangle);
@@ -82,6 +84,7 @@ public class MECarNavigation {
 			setcross = 1f;
 		}
 		prevangcross = cross;
+		Controls.y = engage;
 		Vector2 xposition0 = mDestination - Utils.To2D(gameObject.transform.position);
 		float xdotdiff = Vector2.Dot(xposition0, OrigVec);
 		if (xdotdiff <= 0 || distance < 5) {
@@ -89,7 +92,6 @@ public class MECarNavigation {
 			Arrived=true;
 			Set = false;
 		}
-		Controls.y = engage;
 	}
 
 }

@@ -58,6 +58,7 @@ public class MECarNavigationPoly {
 		if (mode == 0 || mode == 2 ) {
 			if (directarrived) {
 				mode = 3;
+				Arrived = true;
 			}
 		}
 

@@ -112,7 +112,7 @@ public class ScreenPlayTest : ScreenPlay
         }
         else
         {
-          if (AllActorsDead(current_actors))
+          if (AllActorsDead(current_wave == 0 ? W0_actors : current_actors))
           {
               ForExitMode = 1; // next level
           }

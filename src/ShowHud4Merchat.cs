@@ -134,7 +134,8 @@ public class ShowHud4Merchat : MonoBehaviour , IPostRenderCB {
 		ShowWeapon (TheMechatStateMachine.state_arms [1],right_weapon, gaugle_right_weapon);
 
 
-		armor_ratio = armor.CurrentShield / armor.MaxShield;
+		if (armor != null)
+			armor_ratio = armor.CurrentShield / armor.MaxShield;
 
 	}
 

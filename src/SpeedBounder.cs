@@ -13,7 +13,7 @@ public class SpeedBounder : MonoBehaviour
 		var v = rigidbody.velocity;
 		
 		var bch = false;
-		for (int i=0;i<2;i++)
+		for (int i=0;i<3;i++)
 		{
 			if (v[i] > Max[i])
 			{

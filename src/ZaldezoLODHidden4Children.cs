@@ -1,5 +1,6 @@
 /*
- * Adds a ZaldezoLODHidden to each direct child at Start, so each child hides by its own distance.
+ * Adds a ZaldezoLODHidden to each direct child at Start and hands it this DistanceHidden, so each
+ * child hides by it.
  */
 using UnityEngine;
 
@@ -14,7 +15,7 @@ public class ZaldezoLODHidden4Children : MonoBehaviour
         for (int ii = 0; ii < cnt; ii++)
 	    {
 	        GameObject go = gameObject.transform.GetChild(ii).gameObject;
-	        go.AddComponent("ZaldezoLODHidden");
+	        (go.AddComponent("ZaldezoLODHidden") as ZaldezoLODHidden).DistanceHidden = DistanceHidden;
 	    }
 	   
 	}

@@ -40,6 +40,16 @@ public class HudTests : GameTest
 		Frames(1);
 		Assert.Equal(1, Textured("icon_flame"));
 		Assert.Equal(0.25f, Find("/HUD4Mechat").GetComponents<Gauge>()[0].value);
+		EngineHost.LoadLevel("testscene");
+		Find("/Mechat").GetComponent<Armor>().Level = 1;
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetError(log);
+		Frames(1);
+		System.Console.SetError(stderr);
+		Assert.DoesNotContain("ShowHud4Merchat.Update", log.ToString());
+		Assert.Equal(1, Textured("icon_gun"));
+		Assert.Empty(Quads(new Color32(255, 0, 0, 128)));
 	}
 
 	[Fact]
@@ -64,8 +74,8 @@ public class HudTests : GameTest
 		Assert.Equal(108f, r.y, 2);
 		Assert.Equal(37, GUIUtils.CMToPixels);
 		Assert.Equal(37f, GUIUtils.CMToPixelH(5f));
-		Assert.Equal(37f * 40f / (1080f / 37f), GUIUtils.CMToPixelH(40f), 2);
-		Assert.Equal(150, GUIUtils.CheckRect(new Rect(-50, 10, 150, 10)).width);
+		Assert.Equal(1080f / 40f, GUIUtils.CMToPixelH(40f), 2);
+		Assert.Equal(100, GUIUtils.CheckRect(new Rect(-50, 10, 150, 10)).width);
 		GUIUtils2.Init();
 		Assert.Equal(new int[] { 1280, 720 }, new int[] { Screen.width, Screen.height });
 		Assert.Equal(562, GUIUtils2.H);
@@ -115,7 +125,7 @@ public class HudTests : GameTest
 		trees.transform.position = cam + new Vector3(0, 0, 600);
 		Frames(50);
 		Assert.False(trees.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled);
-		trees.transform.position = cam + new Vector3(0, 0, 50);
+		trees.transform.position = cam + new Vector3(0, 0, 400);
 		Frames(50);
 		Assert.True(trees.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled);
 		Assert.Null(Find("/Fountain"));
@@ -181,10 +191,11 @@ public class HudTests : GameTest
 		Frames(2);
 		Assert.True(roof.enabled);
 		mech.transform.position = new Vector3(5, 0.5f, 3100);
-		mech.rigidbody.velocity = new Vector3(50, 0, 0);
+		mech.rigidbody.velocity = new Vector3(50, 0, 50);
 		Frames(1);
 		Assert.Equal(new Vector3(10, 0.5f, 2990), mech.transform.position);
 		Assert.Equal(30f, mech.rigidbody.velocity.x);
+		Assert.Equal(30f, mech.rigidbody.velocity.z);
 		Assert.Equal("1280x720", Find("/HUD4Mechat/resolution").GetComponent<GUIText>().text);
 	}
 }

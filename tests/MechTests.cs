@@ -88,7 +88,7 @@ public class MechTests : GameTest
 	}
 
 	[Fact]
-	public void AMechOnItsSideIsTurnedUpright()
+	public void AMechOnItsSideIsTurnedUprightAndWithoutTerrainStillDrives()
 	{
 		Battle();
 		mech.transform.rotation = Quaternion.Euler(0, 0, 90);
@@ -99,6 +99,15 @@ public class MechTests : GameTest
 			upright = mech.transform.up.y > 0.5f;
 		}
 		Assert.True(upright);
+		Find("/Terrain").SetActive(false);
+		GameObject tipped = new GameObject("tipped");
+		tipped.AddComponent<Rigidbody>();
+		Engine engine = tipped.AddComponent<Engine>();
+		engine.forward_wire = 1f;
+		engine.CollidersWheelsTouch.Add("tracks_l");
+		tipped.transform.rotation = Quaternion.Euler(0, 0, 90);
+		Frames(1);
+		Assert.NotEqual(Vector3.zero, tipped.rigidbody.velocity);
 	}
 
 	[Fact]

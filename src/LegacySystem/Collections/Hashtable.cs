@@ -79,7 +79,9 @@ namespace LegacySystem.Collections
 			
 			public void Reset ()
 			{
-				CurrentImpl.Dispose();
+				System.Collections.IEnumerator impl = CurrentImpl;
+				impl.Reset();
+				CurrentImpl = (Dictionary<object, object>.Enumerator)impl;
 			}
 			
 			public bool MoveNext ()
