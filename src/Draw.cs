@@ -39,17 +39,17 @@ public class Draw
         Draw.lineMaterial.SetPass(0);
         // Logical units are thousandths of the shorter screen side: on 1920x1080 the ratio is
         // 1.08, so x = 100 lands at 108 pixels.
-        float num = GUIUtils.Ratio();
-        float num2 = x * num;
-        float num3 = y * num;
-        float num4 = w * num;
-        float num5 = h * num;
+        float ratio = GUIUtils.Ratio();
+        float left = x * ratio;
+        float top = y * ratio;
+        float width = w * ratio;
+        float height = h * ratio;
         // The four vertices walk the corners in order: origin, up, across, then back down.
-        GL.Begin(7);
-        GL.Vertex3(num2, num3, 0f);
-        GL.Vertex3(num2, num3 + num5, 0f);
-        GL.Vertex3(num2 + num4, num3 + num5, 0f);
-        GL.Vertex3(num2 + num4, num3, 0f);
+        GL.Begin(GL.QUADS);
+        GL.Vertex3(left, top, 0f);
+        GL.Vertex3(left, top + height, 0f);
+        GL.Vertex3(left + width, top + height, 0f);
+        GL.Vertex3(left + width, top, 0f);
         GL.End();
     }
     public static void RectangeDirect(float x, float y, float w, float h, Color32 color)
@@ -57,18 +57,12 @@ public class Draw
         Draw.CreateMaterials();
         Draw.transparent.SetColor("_Color", color);
         Draw.transparent.SetPass(0);
-        // A factor of 1 leaves the coordinates in pixels.
-        float num = 1f;
-        float num2 = x * num;
-        float num3 = y * num;
-        float num4 = w * num;
-        float num5 = h * num;
-        GL.Begin(7);
+        GL.Begin(GL.QUADS);
         GL.Color(color);
-        GL.Vertex3(num2, num3, 0f);
-        GL.Vertex3(num2, num3 + num5, 0f);
-        GL.Vertex3(num2 + num4, num3 + num5, 0f);
-        GL.Vertex3(num2 + num4, num3, 0f);
+        GL.Vertex3(x, y, 0f);
+        GL.Vertex3(x, y + h, 0f);
+        GL.Vertex3(x + w, y + h, 0f);
+        GL.Vertex3(x + w, y, 0f);
         GL.End();
     }
     public static void LRectange(Rect rect, Color32 color)
@@ -76,12 +70,12 @@ public class Draw
         Draw.CreateMaterials();
         Draw.lineMaterial.SetColor("_Color", color);
         Draw.lineMaterial.SetPass(0);
-        Rect rect2 = GUIUtils.LogicalToPhysicalRect(rect);
-        float x = rect2.x;
-        float y = rect2.y;
-        float width = rect2.width;
-        float height = rect2.height;
-        GL.Begin(7);
+        Rect physical = GUIUtils.LogicalToPhysicalRect(rect);
+        float x = physical.x;
+        float y = physical.y;
+        float width = physical.width;
+        float height = physical.height;
+        GL.Begin(GL.QUADS);
         GL.Vertex3(x, y, 0f);
         GL.Vertex3(x, y + height, 0f);
         GL.Vertex3(x + width, y + height, 0f);
@@ -95,22 +89,22 @@ public class Draw
         // replaces it.
         Draw.textureMaterial.mainTexture = texture;
         Draw.textureMaterial.SetPass(0);
-        float num = GUIUtils.Ratio();
-        float num2 = x * num;
-        float num3 = y * num;
-        float num4 = w * num;
-        float num5 = h * num;
-        GL.Begin(7);
+        float ratio = GUIUtils.Ratio();
+        float left = x * ratio;
+        float top = y * ratio;
+        float width = w * ratio;
+        float height = h * ratio;
+        GL.Begin(GL.QUADS);
         // Texture coordinate (0,0) is pinned to the (x, y) corner and (1,1) to the opposite one,
         // so the whole image stretches over the rectangle.
         GL.TexCoord(new Vector3(0f, 0f, 0f));
-        GL.Vertex3(num2, num3, 0f);
+        GL.Vertex3(left, top, 0f);
         GL.TexCoord(new Vector3(0f, 1f, 0f));
-        GL.Vertex3(num2, num3 + num5, 0f);
+        GL.Vertex3(left, top + height, 0f);
         GL.TexCoord(new Vector3(1f, 1f, 0f));
-        GL.Vertex3(num2 + num4, num3 + num5, 0f);
+        GL.Vertex3(left + width, top + height, 0f);
         GL.TexCoord(new Vector3(1f, 0f, 0f));
-        GL.Vertex3(num2 + num4, num3, 0f);
+        GL.Vertex3(left + width, top, 0f);
         GL.End();
     }
     public static void RectangeWithTextureDirect(float x, float y, float w, float h, Texture2D texture, Color32 color)
@@ -120,7 +114,7 @@ public class Draw
         Draw.textureMaterial.SetPass(0);
         // Unlike the other textured variants, no scaling is applied; x, y, w and h are already
         // pixels.
-        GL.Begin(7);
+        GL.Begin(GL.QUADS);
         GL.Color(color);
         GL.TexCoord(new Vector3(0f, 0f, 0f));
         GL.Vertex3(x, y, 0f);
@@ -137,12 +131,12 @@ public class Draw
         Draw.CreateMaterials();
         Draw.textureMaterial.mainTexture = texture;
         Draw.textureMaterial.SetPass(0);
-        Rect rect2 = GUIUtils.LogicalToPhysicalRect(rect);
-        float x = rect2.x;
-        float y = rect2.y;
-        float width = rect2.width;
-        float height = rect2.height;
-        GL.Begin(7);
+        Rect physical = GUIUtils.LogicalToPhysicalRect(rect);
+        float x = physical.x;
+        float y = physical.y;
+        float width = physical.width;
+        float height = physical.height;
+        GL.Begin(GL.QUADS);
         GL.Color(color);
         GL.TexCoord(new Vector3(0f, 0f, 0f));
         GL.Vertex3(x, y, 0f);

@@ -11,20 +11,20 @@ public class GUIUtils
 	public static int sh;
 	public static Rect LogicalToPhysicalRect(Rect input)
 	{
-		float num = GUIUtils.Ratio();
-		input.x *= num;
-		input.y *= num;
-		input.width *= num;
-		input.height *= num;
+		float ratio = GUIUtils.Ratio();
+		input.x *= ratio;
+		input.y *= ratio;
+		input.width *= ratio;
+		input.height *= ratio;
 		if (input.x < 0f)
 		{
 			// A negative coordinate is measured from the far edge: with ratio 1.08 on a 1920-wide
 			// screen, x = -100 becomes -108 + 1920 = 1812.
-			input.x += (float)GUIUtils.sw;
+			input.x += GUIUtils.sw;
 		}
 		if (input.y < 0f)
 		{
-			input.y += (float)GUIUtils.sh;
+			input.y += GUIUtils.sh;
 		}
 		return input;
 	}
@@ -38,10 +38,10 @@ public class GUIUtils
 		}
 		GUIUtils.sw = Screen.width;
 		GUIUtils.sh = Screen.height;
-		float num = Mathf.Min((float)GUIUtils.sw, (float)GUIUtils.sh);
-		num /= 1000f;
-		GUIUtils.ratioc = num;
-		return num;
+		float ratio = Mathf.Min(GUIUtils.sw, GUIUtils.sh);
+		ratio /= 1000f;
+		GUIUtils.ratioc = ratio;
+		return ratio;
 	}
 	public static float LUnitsW()
 	{
@@ -49,7 +49,7 @@ public class GUIUtils
 		{
 			return 1000f;
 		}
-		return 1000f * ((float)Screen.width / (float)Screen.height);
+		return 1000f * ((float)Screen.width / Screen.height);
 	}
 	public static int CMToPixels
 	{
@@ -57,42 +57,40 @@ public class GUIUtils
 		{
 			// Screen.dpi is 0 when unknown; 96 is used then, giving (int)(96 / 2.54) = 37 pixels
 			// per centimetre.
-			float num = Screen.dpi;
-			if (num == 0f)
+			float dpi = Screen.dpi;
+			if (dpi == 0f)
 			{
-				num = 96f;
+				dpi = 96f;
 			}
-			num /= 2.54f;
-			return (int)num;
+			return (int)(dpi / 2.54f);
 		}
 	}
 	public static float WidthInCMs
 	{
 		get
 		{
-			return (float)Screen.width / (float)GUIUtils.CMToPixels;
+			return (float)Screen.width / GUIUtils.CMToPixels;
 		}
 	}
 	public static float HeightInCMs
 	{
 		get
 		{
-			return (float)Screen.height / (float)GUIUtils.CMToPixels;
+			return (float)Screen.height / GUIUtils.CMToPixels;
 		}
 	}
 	public static float CMToPixelH(float requiredcms)
 	{
-		int cMToPixels = GUIUtils.CMToPixels;
-		float num = (float)Screen.height;
-		float num2 = num / (float)cMToPixels;
+		int cmToPixels = GUIUtils.CMToPixels;
+		float heightInCMs = (float)Screen.height / cmToPixels;
 		// When the screen is taller than requiredcms, the real pixel size of a centimetre is
 		// returned; otherwise it is shrunk by the available height in centimetres over
 		// requiredcms, so that requiredcms fill the screen's height.
-		if (num2 > requiredcms)
+		if (heightInCMs > requiredcms)
 		{
-			return (float)cMToPixels;
+			return cmToPixels;
 		}
-		return (float)cMToPixels * num2 / requiredcms;
+		return cmToPixels * heightInCMs / requiredcms;
 	}
 	public static int LimitOnWidth(float pos)
 	{
@@ -100,9 +98,9 @@ public class GUIUtils
 		{
 			pos = 0f;
 		}
-		if (pos > (float)Screen.width)
+		if (pos > Screen.width)
 		{
-			pos = (float)Screen.width;
+			pos = Screen.width;
 		}
 		return (int)pos;
 	}
@@ -112,9 +110,9 @@ public class GUIUtils
 		{
 			pos = 0f;
 		}
-		if (pos > (float)Screen.height)
+		if (pos > Screen.height)
 		{
-			pos = (float)Screen.height;
+			pos = Screen.height;
 		}
 		return (int)pos;
 	}
@@ -122,7 +120,6 @@ public class GUIUtils
 	{
 		// Positions and far edges are clamped into the screen; width and height are measured
 		// between them.
-		Rect result = new Rect((float)GUIUtils.LimitOnWidth(input.x), (float)GUIUtils.LimitOnHeight(input.y), (float)GUIUtils.LimitOnWidth(input.x + input.width) - (float)GUIUtils.LimitOnWidth(input.x), (float)GUIUtils.LimitOnHeight(input.y + input.height) - (float)GUIUtils.LimitOnHeight(input.y));
-		return result;
+		return new Rect(GUIUtils.LimitOnWidth(input.x), GUIUtils.LimitOnHeight(input.y), GUIUtils.LimitOnWidth(input.x + input.width) - GUIUtils.LimitOnWidth(input.x), GUIUtils.LimitOnHeight(input.y + input.height) - GUIUtils.LimitOnHeight(input.y));
 	}
 }

@@ -19,56 +19,51 @@ public class GUIUtils2
 			return;
 		}
 		GUIUtils2.inited = true;
-		int num = Screen.height;
-		int num2 = Screen.width;
-		float num3 = (float)Screen.width / (float)Screen.height;
+		int height = Screen.height;
+		int width = Screen.width;
+		float aspect = (float)Screen.width / Screen.height;
 
 		// Screens taller than 720 pixels are switched to a 720-high fullscreen mode with the same
 		// aspect, and the new size is used at once: 1920x1080 gives 1280x720, so H = 562 and R =
 		// 1.28.
 		if (Screen.height > 720f)
 		{
-			num2 = (int)(num3 * 720.0f);
-			num = 720;
-			Screen.SetResolution(num2, 720, true);
+			width = (int)(aspect * 720.0f);
+			height = 720;
+			Screen.SetResolution(width, 720, true);
 		}
 		
 		GUIUtils2.W = 1000;
-		GUIUtils2.H = (int)((float)GUIUtils2.W * (float)num / (float)(num2));
-		GUIUtils2.R = (float)num2 / 1000f;
-		float num4 = Screen.dpi;
-		if (num4 == 0f)
+		GUIUtils2.H = (int)((float)GUIUtils2.W * height / width);
+		GUIUtils2.R = width / 1000f;
+		float dpi = Screen.dpi;
+		if (dpi == 0f)
 		{
-			num4 = 96f;
+			dpi = 96f;
 		}
-		num4 /= 2.54f;
 		// CM is a centimetre in units: 96 dpi gives 37.8 pixels, which divided by R = 1.28 is
 		// about 29.5 units.
-		num4 /= GUIUtils2.R;
-		GUIUtils2.CM = num4;
-		GUIUtils2.HUnit = 0.1f * (float)GUIUtils2.H;
+		GUIUtils2.CM = dpi / 2.54f / GUIUtils2.R;
+		GUIUtils2.HUnit = 0.1f * GUIUtils2.H;
 	}
 	
 	public static void InitOld()
 	{
 		
 		GUIUtils2.W = 1000;
-		GUIUtils2.H = (int)((float)GUIUtils2.W * (float)Screen.height / (float)Screen.width);
-		GUIUtils2.R = (float)Screen.width / 1000f;
-		float num = Screen.dpi;
-		if (num == 0f)
+		GUIUtils2.H = (int)((float)GUIUtils2.W * Screen.height / Screen.width);
+		GUIUtils2.R = Screen.width / 1000f;
+		float dpi = Screen.dpi;
+		if (dpi == 0f)
 		{
-			num = 96f;
+			dpi = 96f;
 		}
-		num /= 2.54f;
-		num /= GUIUtils2.R;
-		GUIUtils2.CM = num;
-		GUIUtils2.HUnit = 0.1f * (float)GUIUtils2.H;
+		GUIUtils2.CM = dpi / 2.54f / GUIUtils2.R;
+		GUIUtils2.HUnit = 0.1f * GUIUtils2.H;
 	}
 	public static int GetFontSize(float lineheight)
 	{
-		float num = 0.5f;
-		return (int)(num * GUIUtils2.R * lineheight);
+		return (int)(0.5f * GUIUtils2.R * lineheight);
 	}
 	public static float GetBlockSize(float wished, float max)
 	{
@@ -80,13 +75,13 @@ public class GUIUtils2
 	}
 	public static float GetBlockSize2(float wishedw, float wishedh)
 	{
-		float num = wishedw * GUIUtils2.CM;
+		float wishedwunits = wishedw * GUIUtils2.CM;
 		// Each side shrinks by the share that still fits, and the smaller factor scales CM. A 40
 		// by 10 cm block at CM 29.5 needs 1180 of 1000 units in width, so about 25 units per
 		// centimetre is returned.
-		float num2 = (num <= (float)GUIUtils2.W) ? 1f : ((float)GUIUtils2.W / num);
-		float num3 = wishedh * GUIUtils2.CM;
-		float num4 = (num3 <= (float)GUIUtils2.H) ? 1f : ((float)GUIUtils2.H / num3);
-		return Mathf.Min(num2, num4) * GUIUtils2.CM;
+		float widthfactor = (wishedwunits <= GUIUtils2.W) ? 1f : (GUIUtils2.W / wishedwunits);
+		float wishedhunits = wishedh * GUIUtils2.CM;
+		float heightfactor = (wishedhunits <= GUIUtils2.H) ? 1f : (GUIUtils2.H / wishedhunits);
+		return Mathf.Min(widthfactor, heightfactor) * GUIUtils2.CM;
 	}
 }
