@@ -184,10 +184,7 @@ public class HumanInputer2 : MonoBehaviour {
 
 
 
-			bool value = true;
-
-
-			state.change_left_weapon |= value;
+			state.change_left_weapon = true;
 
 
 
@@ -197,10 +194,7 @@ public class HumanInputer2 : MonoBehaviour {
 	public void OnChangeRightPressed(){
 
 
-			bool value = true;
-
-
-			state.change_right_weapon |= value;
+			state.change_right_weapon = true;
 
 
 
@@ -212,9 +206,7 @@ public class HumanInputer2 : MonoBehaviour {
 
 
 
-		bool value = sstate == "true";
-
-		state.fire_left = touch_fire_left = value;
+		state.fire_left = touch_fire_left = sstate == "true";
 
 
 
@@ -226,9 +218,7 @@ public class HumanInputer2 : MonoBehaviour {
 	public void OnFireRight(string sstate){
 		
 
-		bool value = sstate == "true";
-		
-		state.fire_right = touch_fire_right = value;
+		state.fire_right = touch_fire_right = sstate == "true";
 		
 
 		

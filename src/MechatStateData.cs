@@ -34,9 +34,7 @@ public class MechatStateData {
         Weapon[] childrens = new Weapon[children];
 
         for (int i = 0; i < children; i++) {
-            UnityEngine.Transform m1 = WeaponHolder.transform.GetChild(i);
-            Weapon m2 = m1.GetComponent<Weapon>();
-            childrens[i] = m2;
+            childrens[i] = WeaponHolder.transform.GetChild(i).GetComponent<Weapon>();
         }
         for (int i = 0; i < childrens.Length; i++) {
             weapons.Add(childrens[i]);

@@ -192,7 +192,7 @@ public class MechatStateMachine : MonoBehaviour {
 						var  mat = Matrix4x4.TRS (pos, me_rotation , new Vector3(1f,1f,1f) ).inverse;
 
 
-						Vector3 target_pos = target.gameObject.transform.position;
+						Vector3 target_pos = target.transform.position;
 						
 						if(ta != null){
 

@@ -45,10 +45,10 @@ public class ScreenPlayTest : ScreenPlay
     void SetDifficultyOnPlayer()
     {
 
-        GameObject pl = GameObject.Find("/Mechat").gameObject;
+        GameObject pl = GameObject.Find("/Mechat");
 
         Armor ar = pl.GetComponent<Armor>();
-        float DIFF = (float)GameGlobal.TheInstance.GameplayDifficulty;
+        float DIFF = GameGlobal.TheInstance.GameplayDifficulty;
         ar.MaxShield = ar.MaxShield * (1.0f - (DIFF * 0.5f));
 
         ar.ShieldRiseFactor *= (1.0f - (DIFF * 0.5f));
@@ -160,7 +160,7 @@ public class ScreenPlayTest : ScreenPlay
 
         actel.CopyFrom(gelem);
 
-        float DIFF = (float)GameGlobal.TheInstance.GameplayDifficulty;
+        float DIFF = GameGlobal.TheInstance.GameplayDifficulty;
         newactor.BroadcastMessage("ConfigureAILevel", DIFF, SendMessageOptions.DontRequireReceiver);
         actors.Add(actel);
     }
@@ -170,7 +170,7 @@ public class ScreenPlayTest : ScreenPlay
         actor.transform.parent = null;
         actor.SetActive(true);
 
-        float DIFF = (float)GameGlobal.TheInstance.GameplayDifficulty;
+        float DIFF = GameGlobal.TheInstance.GameplayDifficulty;
         actor.BroadcastMessage("ConfigureAILevel", DIFF, SendMessageOptions.DontRequireReceiver);
         GameActor actor_component = actor.GetComponent<GameActor>();
         if (actor_component != null)

@@ -107,9 +107,7 @@ public class ShowHud4Merchat : MonoBehaviour , IPostRenderCB {
 
 		shower.value = now.icon;
 
-		float rat = now.Ammunition / now.AmmunitionMax;
-
-		gauge.value = rat;
+		gauge.value = now.Ammunition / now.AmmunitionMax;
 
 
 

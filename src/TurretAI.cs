@@ -148,7 +148,7 @@ public class TurretAI : MAI0 {
                         bool bhitted = UnityEngine.Physics.Raycast(new UnityEngine.Ray(pos + dir * 2f, dir), out r, weapon.TimeRun * weapon.Speed);
                         // A miss, or a hit on any part of the target's hierarchy, counts as a
                         // clear line; anything else in between blocks fire.
-                        if (!bhitted || r.collider.gameObject.transform.root.gameObject == target.gameObject) {
+                        if (!bhitted || r.collider.gameObject.transform.root.gameObject == target) {
                             shouldfire = true;
                         }
                     }

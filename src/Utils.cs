@@ -21,16 +21,12 @@ public class Utils
 	{
     // pName is a path below pRoot and must name an existing child, because Find returns null and
     // gameObject is then read from that result.
-    Transform pTransform = pRoot.transform.Find(pName);
-    GameObject ret = pTransform.gameObject;
-    return ret;
+    return pRoot.transform.Find(pName).gameObject;
 	}
 	
 	
 	public static GameObject FindRoot(GameObject pRoot) {
-		Transform pTransform = pRoot.transform.root;
-		GameObject ret = pTransform.gameObject;
-		return ret;
+		return pRoot.transform.root.gameObject;
 	}
 
 	public static float GetAngleOnPlain(Transform orig, Transform target) 
@@ -39,16 +35,13 @@ public class Utils
 		// along local +z and positive toward local +x. A target at local (1, 0, 1) gives π/4, and
 		// one directly behind gives ±π.
 		Vector3 local = orig.InverseTransformPoint(target.position);
-		float angle = Mathf.Atan2(local.x, local.z);
-		return angle;
+		return Mathf.Atan2(local.x, local.z);
 	}
 
 	public static float GetAngleOnPlain(Transform orig, Vector3 target) 
 	{
 		Vector3 local = orig.InverseTransformPoint(target);
-		float angle = Mathf.Atan2(local.x, local.z);
-		
-		return angle;
+		return Mathf.Atan2(local.x, local.z);
 	}
 
 

@@ -52,7 +52,7 @@ public class WeaponGun : Weapon
             run.TimeRun = this.TimeRun;
             run.Speed = this.Speed;
             run.originator = this.gameObject.transform.root.gameObject;
-            run.OriginalSpeed = run.originator.gameObject.rigidbody.velocity;
+            run.OriginalSpeed = run.originator.rigidbody.velocity;
 
             bulletcopy.SetActive(true);
             

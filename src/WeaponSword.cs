@@ -57,8 +57,7 @@ public class WeaponSword : Weapon {
         if (pos > 3.14f) {
             pos -= 3.14f;
         }
-        float t;
-        t = UnityEngine.Mathf.Pow(UnityEngine.Mathf.Sin(pos), 3f);
+        float t = UnityEngine.Mathf.Pow(UnityEngine.Mathf.Sin(pos), 3f);
         chd.transform.localRotation = UnityEngine.Quaternion.Euler(-22f + 135f * t, 0f, 0f);
         if (hitobject != null) {
             Utils.SomethingWasHit(hitobject, base.gameObject.transform.forward * 150f, Utils.FindRoot(base.gameObject));

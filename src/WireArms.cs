@@ -23,7 +23,6 @@ public class WireArms : UnityEngine.MonoBehaviour {
     private void Start() {
         right_shoulder = Utils.FindChild(base.gameObject, "right_shoulder").GetComponent<HidgeFixer>();
         left_shoulder = Utils.FindChild(base.gameObject, "left_shoulder").GetComponent<HidgeFixer>();
-        left_shoulder = Utils.FindChild(base.gameObject, "left_shoulder").GetComponent<HidgeFixer>();
         right_shoulder_arm_upper = Utils.FindChild(base.gameObject, "right_shoulder/arm_upper_r").GetComponent<HidgeFixer>();
         left_shoulder_arm_upper = Utils.FindChild(base.gameObject, "left_shoulder/arm_upper_l").GetComponent<HidgeFixer>();
         // Lower-arm hinges sit under the upper arm, so these paths name the full chain from the

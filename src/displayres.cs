@@ -9,8 +9,6 @@ public class displayres : UnityEngine.MonoBehaviour {
     }
 
     private void Update() {
-        string txt = string.Empty + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height;
-
-        gt.text = txt;
+        gt.text = string.Empty + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height;
     }
 }
