@@ -58,8 +58,8 @@ public class CombineChildren : MonoBehaviour
         }
         foreach (DictionaryEntry dictionaryEntry in hashtable)
         {
-            ArrayList arrayList2 = (ArrayList)dictionaryEntry.Value;
-            MeshCombineUtility.MeshInstance[] combines = (MeshCombineUtility.MeshInstance[])arrayList2.ToArray(typeof(MeshCombineUtility.MeshInstance));
+            ArrayList instances = (ArrayList)dictionaryEntry.Value;
+            MeshCombineUtility.MeshInstance[] combines = (MeshCombineUtility.MeshInstance[])instances.ToArray(typeof(MeshCombineUtility.MeshInstance));
             // hashtable.Count is the number of distinct materials found, not the current entry;
             // with exactly one, the merged mesh goes onto this object's own filter and renderer,
             // which are added if missing.
@@ -73,8 +73,8 @@ public class CombineChildren : MonoBehaviour
                 {
                     base.gameObject.AddComponent("MeshRenderer");
                 }
-                MeshFilter meshFilter2 = (MeshFilter)base.GetComponent(typeof(MeshFilter));
-                meshFilter2.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
+                MeshFilter filter = (MeshFilter)base.GetComponent(typeof(MeshFilter));
+                filter.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
                 base.renderer.material = (Material)dictionaryEntry.Key;
                 base.renderer.enabled = true;
             }
@@ -91,8 +91,8 @@ public class CombineChildren : MonoBehaviour
                 gameObject.AddComponent(typeof(MeshFilter));
                 gameObject.AddComponent("MeshRenderer");
                 gameObject.renderer.material = (Material)dictionaryEntry.Key;
-                MeshFilter meshFilter3 = (MeshFilter)gameObject.GetComponent(typeof(MeshFilter));
-                meshFilter3.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
+                MeshFilter filter = (MeshFilter)gameObject.GetComponent(typeof(MeshFilter));
+                filter.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
             }
         }
     }

@@ -24,18 +24,14 @@ public class DisableObjects : UnityEngine.MonoBehaviour {
     /// collider entered; every enter or exit switches all renderers.
     /// </summary>
     private void OnTriggerEnter() {
-        UnityEngine.Renderer[] array = renders;
-        for (int k = 0; k < array.Length; k++) {
-            UnityEngine.Renderer i = array[k];
-            i.enabled = false;
+        for (int k = 0; k < renders.Length; k++) {
+            renders[k].enabled = false;
         }
     }
 
     private void OnTriggerExit() {
-        UnityEngine.Renderer[] array = renders;
-        for (int k = 0; k < array.Length; k++) {
-            UnityEngine.Renderer i = array[k];
-            i.enabled = true;
+        for (int k = 0; k < renders.Length; k++) {
+            renders[k].enabled = true;
         }
     }
 }

@@ -49,7 +49,7 @@ public class Engine : MonoBehaviour {
 		TrackTimePeek = 0f;
 	}
 
-	private void CalculateTractSpeeds(){
+	private void CalculateTrackSpeeds(){
 
 		TrackTimePeek += Time.deltaTime;
 
@@ -139,7 +139,7 @@ public class Engine : MonoBehaviour {
 	void FixedUpdate () {
 
 
-		CalculateTractSpeeds ();
+		CalculateTrackSpeeds ();
 
 
 
@@ -220,11 +220,11 @@ public class Engine : MonoBehaviour {
 			powerappvec.z = forward_wire*maxspeed - velocity.z;
 
 
-			float powerappvecmaggnitude = powerappvec.magnitude;
+			float powerappvecmagnitude = powerappvec.magnitude;
 
 
 
-			if( powerappvecmaggnitude > 1f){
+			if( powerappvecmagnitude > 1f){
 
 
 				Vector3 dirpower = powerappvec.normalized;
@@ -238,7 +238,7 @@ public class Engine : MonoBehaviour {
 				if(deltavc != 0f){
 
 
-					float howneedit = (powerappvecmaggnitude ) / deltavc;
+					float howneedit = (powerappvecmagnitude ) / deltavc;
 
 					if( howneedit > 1f ){
 						howneedit = 1f;
@@ -258,10 +258,10 @@ public class Engine : MonoBehaviour {
 			powerappvec.x = - velocity.x;
 			powerappvec.y = 0f;
 			powerappvec.z = 0f;
-			powerappvecmaggnitude = powerappvec.magnitude;
+			powerappvecmagnitude = powerappvec.magnitude;
 
 
-			if(powerappvecmaggnitude >= 0.1f){
+			if(powerappvecmagnitude >= 0.1f){
 
 
 
@@ -287,9 +287,9 @@ public class Engine : MonoBehaviour {
 
 
 
-				powerappvecmaggnitude = powerappvec.magnitude;
+				powerappvecmagnitude = powerappvec.magnitude;
 
-				if( powerappvecmaggnitude > 0.1f){
+				if( powerappvecmagnitude > 0.1f){
 
 					Vector3 dirpower = powerappvec.normalized;
 
@@ -302,7 +302,7 @@ public class Engine : MonoBehaviour {
 
 					if(deltavc != 0f){
 
-						float howneedit = (powerappvecmaggnitude ) / deltavc;
+						float howneedit = (powerappvecmagnitude ) / deltavc;
 
 						if( howneedit > 1f ){
 							howneedit = 1f;

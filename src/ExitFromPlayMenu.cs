@@ -36,8 +36,8 @@ public class ExitFromPlayMenu : IMenu
                 // the Transfer2 values S1, S2 and S3 start a slide show; for any other value the
                 // state stays 1 and nothing is drawn.
                 state = 1;
-                GameObject macro = GameObject.Find("SlideShow");
-                SlideShower ss = macro.GetComponent<SlideShower>();
+                GameObject slideshow = GameObject.Find("SlideShow");
+                SlideShower ss = slideshow.GetComponent<SlideShower>();
                 if (MenuGlobal.TheInstance.Transfer2 == "S1")
                 {
                     // The list is cleared so that only this battle's end slide plays, and the
@@ -82,8 +82,8 @@ public class ExitFromPlayMenu : IMenu
         // Runs when the slide show finishes: the result becomes visible and the slide show
         // component is switched off.
         state = 2;
-        GameObject macro = GameObject.Find("SlideShow");
-        SlideShower ss = macro.GetComponent<SlideShower>();
+        GameObject slideshow = GameObject.Find("SlideShow");
+        SlideShower ss = slideshow.GetComponent<SlideShower>();
         ss.enabled = false;
     }
 

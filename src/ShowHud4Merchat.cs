@@ -12,8 +12,8 @@ public class ShowHud4Merchat : MonoBehaviour , IPostRenderCB {
 	private IconShower right_weapon;
 
 
-	private Gauge gaugle_left_weapon;
-	private Gauge gaugle_right_weapon;
+	private Gauge gauge_left_weapon;
+	private Gauge gauge_right_weapon;
 
 
 	public Rect ArmorRectangle;
@@ -52,11 +52,11 @@ public class ShowHud4Merchat : MonoBehaviour , IPostRenderCB {
 		foreach (var g in GetComponents<Gauge> ()) {
 
 			if (g.gaugetag == "left_weapon") {
-				gaugle_left_weapon = g;
+				gauge_left_weapon = g;
 			}
 
 			if (g.gaugetag == "right_weapon") {
-				gaugle_right_weapon= g;
+				gauge_right_weapon= g;
 			}
 
 
@@ -127,9 +127,9 @@ public class ShowHud4Merchat : MonoBehaviour , IPostRenderCB {
 
 
 
-		ShowWeapon (TheMechatStateMachine.state_arms [0],left_weapon, gaugle_left_weapon);
+		ShowWeapon (TheMechatStateMachine.state_arms [0],left_weapon, gauge_left_weapon);
 
-		ShowWeapon (TheMechatStateMachine.state_arms [1],right_weapon, gaugle_right_weapon);
+		ShowWeapon (TheMechatStateMachine.state_arms [1],right_weapon, gauge_right_weapon);
 
 
 		if (armor != null)
