@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs J15 to J18: the enemy units that the battle scenes bring.
+// The enemy units that the battle scenes bring.
 public class AITests : GameTest
 {
 	GameObject mech;

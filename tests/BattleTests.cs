@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs J7, J8, J9 and J20: a battle on the "testscene" scene that the start builds.
+// A battle on the "testscene" scene that the start builds.
 public class BattleTests : GameTest
 {
 	static void KillAll(string prefab)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs J19 and J21: the HUD, camera and scenery scripts in the battle that the start builds.
+// The HUD, camera and scenery scripts in the battle that the start builds.
 public class HudTests : GameTest
 {
 	static List<GL.Quad> Quads(Color color)

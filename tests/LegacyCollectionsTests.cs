@@ -6,7 +6,7 @@ using Xunit;
 using LegacyArrayList = LegacySystem.Collections.ArrayList;
 using LegacyHashtable = LegacySystem.Collections.Hashtable;
 
-// Job J23: the legacy collections through their public members.
+// The legacy collections through their public members.
 public class LegacyCollectionsTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs J10 to J14: the player's mech and the damage path, in a battle that the start builds.
+// The player's mech and the damage path, in a battle that the start builds.
 public class MechTests : GameTest
 {
 	GameObject mech;

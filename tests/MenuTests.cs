@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs J1 to J6 and J22: the menus on the "smenu" scene that the start builds.
+// The menus on the "smenu" scene that the start builds.
 public class MenuTests : GameTest
 {
 	[Fact]
