@@ -59,7 +59,7 @@ public class GameActor : MonoBehaviour
         Transform root = base.gameObject.transform.root;
         // TheBounds.center is read along the root's own axes, unscaled, and a 100-unit debug ray
         // is drawn forward from that point.
-        Vector3 vector = root.position + root.right * this.TheBounds.center.x + root.up * this.TheBounds.center.y + root.forward * this.TheBounds.center.z;
-        Debug.DrawRay(vector, root.forward * 100f);
+        Vector3 origin = root.position + root.right * this.TheBounds.center.x + root.up * this.TheBounds.center.y + root.forward * this.TheBounds.center.z;
+        Debug.DrawRay(origin, root.forward * 100f);
     }
 }

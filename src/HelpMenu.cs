@@ -4,7 +4,7 @@ public class HelpMenu : IMenu
 {	
 	private GUIStyle style;
 	private GUIStyle sstyle;
-	private Vector2 scroolpos;
+	private Vector2 scrollpos;
 	
 	public override void Start()
 	{
@@ -34,7 +34,7 @@ public class HelpMenu : IMenu
 		
 		GUILayout.BeginArea(new Rect(20*GUIUtils2.R,20*GUIUtils2.R, 900*GUIUtils2.R, Screen.height - 40*GUIUtils2.R));
 		
-		scroolpos = GUILayout.BeginScrollView(scroolpos);
+		scrollpos = GUILayout.BeginScrollView(scrollpos);
 		GUILayout.Label(
 		"<b>Mechat</b> \n"+
 		"Credits:\n" +

@@ -23,7 +23,7 @@ public class MAI0 : MonoBehaviour
     }
     protected void ProcessCommandChain()
     {
-        MCommand currentCommand = this.CurrentCommand;
+        MCommand previousCommand = this.CurrentCommand;
         // Only executed commands at the end are dropped; an executed command below a pending one
         // stays until it reaches the end.
         while (this.Commands.Count != 0 && this.Commands[this.Commands.Count - 1].IsExecuted)
@@ -39,7 +39,7 @@ public class MAI0 : MonoBehaviour
             this.CurrentCommand = null;
         }
         // Compared by reference, so resending the same command object does not raise the callback.
-        if (currentCommand != this.CurrentCommand)
+        if (previousCommand != this.CurrentCommand)
         {
             this.OnCommandChanged();
         }

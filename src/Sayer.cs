@@ -24,7 +24,7 @@ public class Sayer : MonoBehaviour {
 
 	Vector2 scrollpos;
 
-	Color backgound = new Color32(50, 50, 50, 128);
+	Color background = new Color32(50, 50, 50, 128);
 	Color white = new Color(255, 255, 255, 255);
 	
 	// Use this for initialization
@@ -75,7 +75,7 @@ public class Sayer : MonoBehaviour {
 		float w = GUIUtils.LUnitsW();
 
 		Rect recBg = new Rect(500, -300, w - 600, 280);
-		Draw.LRectange(recBg, backgound);
+		Draw.LRectange(recBg, background);
 
 		Rect recAv = new Rect(510, -290, 260, 260);
 		Draw.LRectangeWithTexture(recAv, avatar, white);
@@ -102,7 +102,7 @@ public class Sayer : MonoBehaviour {
 		GL.LoadPixelMatrix();
 
 		
-		Draw.RectangeDirect(position.x, position.y, position.width, position.height, backgound);
+		Draw.RectangeDirect(position.x, position.y, position.width, position.height, background);
 		Draw.RectangeWithTextureDirect(positionavatar.x, positionavatar.y, positionavatar.width, positionavatar.height, avatar, white);
 
 		GL.PopMatrix();
